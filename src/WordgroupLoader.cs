@@ -1,0 +1,80 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Linq;
+
+/// <summary>
+/// Builds one menu button per unlocked word group and rebuilds them all when a group is bought.
+/// </summary>
+public class WordgroupLoader : MonoBehaviour
+{
+    public GameObject WordgroupButton;
+    public Canvas ParentCanvas;
+    MenuButton menu;
+    Saver Saver;
+
+    private void Awake()
+    {
+        // InitOptionButtons needs both Saver and menu, so both lookups must come first.
+        Saver = GameObject.FindGameObjectWithTag("Game").GetComponent<Saver>();
+        menu = FindObjectOfType<MenuButton>();
+        InitOptionButtons();
+        Saver.OnNewWordgroupBought += NewWordgroupAdded;
+    }
+
+    private void OnDestroy()
+    {
+        if (Saver != null)
+        {
+            Saver.OnNewWordgroupBought -= NewWordgroupAdded;
+        }
+    }
+
+    void InitOptionButtons()
+    {
+        BoughtWordgroupsInfo data = Saver.LoadWordgroups();
+        // Each button is inserted at index 0, so walking the list in reverse keeps the saved order
+        // from the top.
+        foreach (string name in Enumerable.Reverse(data.BoughtWordgroups))
+        {
+            Wordgroup wg = Resources.Load<Wordgroup>("ScriptableObjects/Wordgroup Data/" + name);
+            // A name with no matching asset under Resources gets no button.
+            if (wg != null)
+            {
+                AddWordgroupButton(wg);
+            }
+        }
+    }
+
+    void AddWordgroupButton(Wordgroup wg)
+    {
+        WordgroupButton W = Instantiate(WordgroupButton, ParentCanvas.transform).GetComponent<WordgroupButton>();
+        W.DialoguePromptText = W.DialoguePromptText.Replace(Globals.PLACEHOLDER, wg.name);
+        W.Wordgroup = wg;
+        W.GetComponentInChildren<Text>().text = wg.name;
+        // The new button copies the first button's sibling index and position, so it joins the
+        // stack in its rolled-in place.
+        W.transform.SetSiblingIndex(menu.menuButtons[0].GetSiblingIndex());
+        Vector3 pos = (Vector3)menu.menuButtons[0].anchoredPosition;
+
+        RectTransform trans = W.transform as RectTransform;
+        trans.anchoredPosition = new Vector3(pos.x, pos.y, pos.z);
+        menu.menuButtons.Insert(0, trans);
+    }
+
+    void NewWordgroupAdded(string name)
+    {
+        BoughtWordgroupsInfo data = Saver.LoadWordgroups();
+        // Before the new entry there were Count - 1 groups, one button each, at the front of
+        // menuButtons. For example, 5 saved names removes 4 old buttons.
+        for (int i = 0; i < data.BoughtWordgroups.Count - 1; i++)
+        {
+            RectTransform button = menu.menuButtons[0];
+            menu.menuButtons.RemoveAt(0);
+            Destroy(button.gameObject);
+        }
+
+        InitOptionButtons();
+        // Reposition only moves buttons when the menu is rolled out.
+        menu.Reposition();
+    }
+}
