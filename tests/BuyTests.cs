@@ -1,0 +1,35 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BuyTests {
+    [Fact]
+    public void AMixedGroupIsBoughtOnlyOncePaidThenSavedLockedAndPlayable() {
+        Play.NewGame();
+        string save = Path.Combine(Play.SaveFolder, "save.xml");
+        Player.Press("Buy");
+        StringWriter log = new StringWriter();
+        System.IO.TextWriter console = System.Console.Out;
+        System.Console.SetOut(log);
+        Player.Press("Buy Mix 28");
+        System.Console.SetOut(console);
+        Assert.Contains("not paid", log.ToString());
+        Assert.DoesNotContain(Globals.MIX28_PATH, File.ReadAllText(save));
+        Assert.Contains("button Pressed, can press", Play.Line("Buy Mix 28"));
+
+        StoreButton.MarkPaid(Globals.MIX28_PATH);
+        Player.Press("Buy Mix 28");
+        Player.Wait(0.1f);
+        Assert.Contains(Globals.MIX28_PATH, File.ReadAllText(save));
+        Assert.Contains("button Bought, can't press", Play.Line("Buy Mix 28"));
+        Assert.Contains("Mix 28", Object.FindObjectOfType<MenuButton>().menuButtons.Select(b => b.GetComponentInChildren<UnityEngine.UI.Text>().text));
+
+        Player.Press("Buy Box/Close Button");
+        Player.Press("Mix 28");
+        Player.Press("Yes");
+        Player.Wait(1.6f);
+        Assert.IsType<MixWordgroup>(Play.Game.CurrentWordgroup);
+        Assert.All(Play.Hand.handDominoes, d => Assert.Equal("Mix 28", d.wordgroup.name));
+    }
+}
