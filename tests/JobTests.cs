@@ -212,9 +212,9 @@ public class JobTests {
         string written = File.ReadAllText(save);
         Assert.All(new[] { Globals.WEATHER_PATH, Globals.HEALTH_PATH, Globals.SCHOOL_PATH, Globals.SPORTS_PATH }, g => Assert.Contains(g, written));
         Assert.DoesNotContain("Mix", written);
-        File.WriteAllText(save, written.Replace("<string>Normal/Weather</string>", "<string>" + Globals.MIX55_PATH + "</string>"));
+        File.WriteAllText(save, written.Replace("<string>" + Globals.WEATHER_PATH + "</string>", ""));
         Play.NewGame(Play.SaveFolder);
-        Assert.NotNull(Play.Line("Text: at (100, 680) screen (100, 680) text \"Mix 55\""));
+        Assert.NotNull(Play.Line("Text: at (100, 680) screen (100, 680) text \"Health\""));
         Assert.Null(Play.Line("Text: at (100, 680) screen (100, 680) text \"Weather\""));
     }
 

@@ -56,11 +56,7 @@ namespace UnityEngine {
 
     /// <summary>A blank texture: art is a placeholder here.</summary>
     public class Texture2D : Object {
-        public int width, height;
-
         public Texture2D(int width, int height) {
-            this.width = width;
-            this.height = height;
         }
     }
 
@@ -102,8 +98,6 @@ namespace UnityEngine {
 
     /// <summary>The project's layers.</summary>
     public struct LayerMask {
-        public int value;
-
         public static int NameToLayer(string name) {
             switch (name) {
                 case "Default": return 0;
