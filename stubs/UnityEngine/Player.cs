@@ -65,8 +65,9 @@ namespace UnityEngine {
         public static void Down(float x, float y) {
             Input.mousePosition = new Vector3(x, y, 0);
             PointerEventData data = new PointerEventData { position = new Vector2(x, y) };
-            Vector2 world = Camera.main == null ? Vector2.zero : Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            BoxCollider hit = Engine.objects.Where(go => go.activeInHierarchy && !go.pending && Camera.main != null)
+            Camera camera = Camera.main;
+            Vector2 world = camera == null ? Vector2.zero : camera.ScreenToWorldPoint(Input.mousePosition);
+            BoxCollider hit = camera == null ? null : Engine.objects.Where(go => go.activeInHierarchy && !go.pending)
                 .Select(go => go.GetComponent<BoxCollider>()).Where(c => c && c.bounds.Contains2D(world))
                 .OrderBy(c => c.GetComponent<Renderer>()?.sortingOrder ?? 0).LastOrDefault();
             if (hit != null) {
