@@ -9,12 +9,7 @@ public class BuyTests {
         Play.NewGame();
         string save = Path.Combine(Play.SaveFolder, "save.xml");
         Player.Press("Buy");
-        StringWriter log = new StringWriter();
-        System.IO.TextWriter console = System.Console.Out;
-        System.Console.SetOut(log);
-        Player.Press("Buy Mix 28");
-        System.Console.SetOut(console);
-        Assert.Contains("not paid", log.ToString());
+        Assert.Contains("not paid", Play.Log(() => Player.Press("Buy Mix 28")));
         Assert.DoesNotContain(Globals.MIX28_PATH, File.ReadAllText(save));
         Assert.Contains("button Pressed, can press", Play.Line("Buy Mix 28"));
 

@@ -233,15 +233,11 @@ public class JobTests {
 
     [Fact]
     public void DrawRectDrawsTheFourSidesOfARectangle() {
-        StringWriter log = new StringWriter();
-        System.IO.TextWriter console = System.Console.Out;
-        System.Console.SetOut(log);
-        DebugDrawer.DrawRect(1, 2, 3, 4);
-        System.Console.SetOut(console);
+        string log = Play.Log(() => DebugDrawer.DrawRect(1, 2, 3, 4));
         string red = " RGBA(1.000, 0.000, 0.000, 1.000)";
         Assert.Equal(new[] {
             "DrawLine (1, 2, 0) (4, 2, 0)" + red, "DrawLine (1, 6, 0) (4, 6, 0)" + red,
             "DrawLine (1, 2, 0) (1, 6, 0)" + red, "DrawLine (4, 2, 0) (4, 6, 0)" + red
-        }, log.ToString().Split('\n', System.StringSplitOptions.RemoveEmptyEntries).Select(l => l.TrimEnd()));
+        }, log.Split('\n', System.StringSplitOptions.RemoveEmptyEntries).Select(l => l.TrimEnd()));
     }
 }

@@ -63,6 +63,19 @@ public static class Play {
         return Player.Show().Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l == name || l.StartsWith(name + ":"));
     }
 
+    /// <summary>What an action prints to the log.</summary>
+    public static string Log(Action action) {
+        StringWriter log = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(log);
+        try {
+            action();
+        } finally {
+            Console.SetOut(console);
+        }
+        return log.ToString();
+    }
+
     public static void At(Vector2 expected, Vector2 actual) {
         Assert.Equal(expected.x, actual.x, 2);
         Assert.Equal(expected.y, actual.y, 2);
