@@ -17,6 +17,9 @@ namespace UnityEngine {
         internal static int width = 1280, height = 720;
         internal static string dataPath;
 
+        /// <summary>The objects that are active and not about to be destroyed.</summary>
+        internal static IEnumerable<GameObject> present => objects.Where(go => go.activeInHierarchy && !go.pending);
+
         private static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>Calls a life-cycle method if the behaviour has one; an exception is printed and play goes on.</summary>

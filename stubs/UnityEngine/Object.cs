@@ -47,7 +47,7 @@ namespace UnityEngine {
         }
 
         public static T FindObjectOfType<T>() where T : Object {
-            return Engine.objects.Where(go => go.activeInHierarchy && !go.pending)
+            return Engine.present
                 .SelectMany(go => go.components).OfType<T>().FirstOrDefault(c => c);
         }
     }
@@ -103,7 +103,7 @@ namespace UnityEngine {
         public Component GetComponent(Type type) => components.FirstOrDefault(c => c && type.IsInstanceOfType(c));
 
         public static GameObject FindGameObjectWithTag(string tag) {
-            return Engine.objects.FirstOrDefault(go => go.tag == tag && go.activeInHierarchy && !go.pending);
+            return Engine.present.FirstOrDefault(go => go.tag == tag);
         }
     }
 

@@ -67,7 +67,7 @@ namespace UnityEngine {
             PointerEventData data = new PointerEventData { position = new Vector2(x, y) };
             Camera camera = Camera.main;
             Vector2 world = camera == null ? Vector2.zero : camera.ScreenToWorldPoint(Input.mousePosition);
-            BoxCollider hit = camera == null ? null : Engine.objects.Where(go => go.activeInHierarchy && !go.pending)
+            BoxCollider hit = camera == null ? null : Engine.present
                 .Select(go => go.GetComponent<BoxCollider>()).Where(c => c && c.bounds.Contains2D(world))
                 .OrderBy(c => c.GetComponent<Renderer>()?.sortingOrder ?? 0).LastOrDefault();
             if (hit != null) {

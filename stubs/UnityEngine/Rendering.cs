@@ -10,7 +10,7 @@ namespace UnityEngine {
         public float aspect => Engine.width / (float)Engine.height;
 
         /// <summary>The active, enabled camera tagged MainCamera.</summary>
-        public static Camera main => Engine.objects.Where(go => go.tag == "MainCamera" && go.activeInHierarchy && !go.destroyed)
+        public static Camera main => Engine.present.Where(go => go.tag == "MainCamera")
             .Select(go => go.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 
         public Vector3 ScreenToWorldPoint(Vector3 p) {
