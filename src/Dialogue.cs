@@ -55,6 +55,8 @@ public class Dialogue : MonoBehaviour
     }
     public static void ExitDialogue()
     {
+        // No clears the action too, so a declined prompt's action never runs later.
+        yesAction = null;
         // Snaps both buttons back to Normal before hiding, so reopening does not show them
         // pressed.
         yesButton.animator.CrossFade("Normal", 0);

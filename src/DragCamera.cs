@@ -19,8 +19,10 @@ public class DragCamera : MonoBehaviour, IDragHandler, IBeginDragHandler {
     }
 
     void IDragHandler.OnDrag(PointerEventData eventData) {
-        // Multi-touch does not pan, so two-finger gestures leave the camera in place.
+        // Multi-touch does not pan, so two-finger gestures leave the camera in place. The position is
+        // still kept, so the pan goes on from here once one finger is left.
         if (Input.touchCount > 1) {
+            lastDragPos = eventData.position;
             return;
         }
 

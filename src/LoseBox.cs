@@ -38,6 +38,11 @@ public class LoseBox : MonoBehaviour
         gameObject.SetActive(false);
     }
 
+    private void OnDestroy()
+    {
+        DominoGame.OnStateChange -= OnStateChanged;
+    }
+
     /// <summary>
     /// Only a change into LOSE opens the box. Show ignores it if the box is already open.
     /// </summary>

@@ -63,10 +63,9 @@ public class WordgroupLoader : MonoBehaviour
 
     void NewWordgroupAdded(string name)
     {
-        BoughtWordgroupsInfo data = Saver.LoadWordgroups();
-        // Before the new entry there were Count - 1 groups, one button each, at the front of
-        // menuButtons. For example, 5 saved names removes 4 old buttons.
-        for (int i = 0; i < data.BoughtWordgroups.Count - 1; i++)
+        // The word-group buttons stand at the front of menuButtons, one for each saved name with an
+        // asset; they are removed up to the first of the menu's own buttons.
+        while (menu.menuButtons[0].GetComponent<WordgroupButton>() != null)
         {
             RectTransform button = menu.menuButtons[0];
             menu.menuButtons.RemoveAt(0);

@@ -27,4 +27,18 @@ public class BuyTests {
         Assert.IsType<MixWordgroup>(Play.Game.CurrentWordgroup);
         Assert.All(Play.Hand.handDominoes, d => Assert.Equal("Mix 28", d.wordgroup.name));
     }
+
+    [Fact]
+    public void ABuyKeepsTheMenusOwnButtonsWhenASavedGroupHasNoData() {
+        Play.NewGame();
+        string save = Path.Combine(Play.SaveFolder, "save.xml");
+        File.WriteAllText(save, File.ReadAllText(save).Replace("</BoughtWordgroups>", "<string>Normal/Gone</string></BoughtWordgroups>"));
+        Play.NewGame(Play.SaveFolder);
+        StoreButton.MarkPaid(Globals.MIX55_PATH);
+        Player.Press("Buy");
+        Player.Press("Buy Mix 55");
+        Player.Wait(0.1f);
+        Assert.Equal(new[] { "Weather", "Health", "School", "Sports", "Mix 55", "New Game", "Help", "Buy", "Exit" },
+            Object.FindObjectOfType<MenuButton>().menuButtons.Select(b => b.GetComponentInChildren<UnityEngine.UI.Text>().text));
+    }
 }

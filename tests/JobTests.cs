@@ -181,6 +181,9 @@ public class JobTests {
         Player.Press("Exit");
         Player.Press("No");
         Assert.False(Player.quit);
+        Dialogue.Show("No action", null);
+        Player.Press("Yes");
+        Assert.False(Player.quit);
         Player.Press("Exit");
         Player.Press("Yes");
         Assert.True(Player.quit);
