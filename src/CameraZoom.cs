@@ -51,7 +51,6 @@ public class CameraZoom : MonoBehaviour {
     }
 
     private void UpdateSize() {
-        Vector2 dominoSize = DominoPrefab.GetComponent<SpriteRenderer>().bounds.size;
         float UI_Height = stoneToHandUIFraction * DominoPrefab.GetComponent<SpriteRenderer>().bounds.size.y;
 
 

@@ -13,6 +13,6 @@ public struct Coords {
         return c;
     }
     public override string ToString() {
-        return string.Format("({0}, {1})", x, y);;
+        return string.Format("({0}, {1})", x, y);
     }
 }

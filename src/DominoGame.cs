@@ -95,7 +95,7 @@ public class DominoGame : MonoBehaviour {
         deck = CurrentWordgroup.InitDeck();
         Hand.Init();
         // A one-second wait before the start domino leaves the hand and play begins.
-        ValueTween tween = ValueTween.Create().Set(0, 1, 1).SetOnComplete(() => { 
+        ValueTween.Create().Set(0, 1, 1).SetOnComplete(() => { 
             Hand.RemoveStartDomino();
             _state = GameState.PLAY;
         }).StartTween();
@@ -227,10 +227,10 @@ public class DominoGame : MonoBehaviour {
             // The start scale is read when the callback runs, not when the drop is made.
             Vector3 s1 = domino.transform.localScale;
             Vector3 s2 = domino.transform.localScale * 1.3f;
-            ValueTween animate1 = ValueTween.Create().Set(0, 1, 0.15f).SetEase(EasingFunction.EaseOutQuad).SetOnUpdate((tween) => {
+            ValueTween.Create().Set(0, 1, 0.15f).SetEase(EasingFunction.EaseOutQuad).SetOnUpdate((tween) => {
                 t.localScale = Vector3.Lerp(s1, s2, tween.value);
             }).SetOnComplete(() => {
-                ValueTween animate2 = ValueTween.Create().Set(0, 1, 0.15f).SetEase(EasingFunction.EaseInQuad).SetOnUpdate((tween) => {
+                ValueTween.Create().Set(0, 1, 0.15f).SetEase(EasingFunction.EaseInQuad).SetOnUpdate((tween) => {
                     t.localScale = Vector3.Lerp(s2, s1, tween.value);
                 }).SetOnComplete(() => {
                     t.GetComponent<Domino>().SetRenderOrder(Globals.GAME_DOMINO_RENDER_ORDER);
@@ -444,7 +444,7 @@ public class DominoGame : MonoBehaviour {
             newCoords.x = checkCoords.x + 1;
             newCoords.y = checkCoords.y + 1;
             if (dominoes.ContainsKey(newCoords)) {
-                correct = correct && GetNumberAt(newCoords) == majorAxis;;
+                correct = correct && GetNumberAt(newCoords) == majorAxis;
             }
             newCoords.x = checkCoords.x - 1;
             newCoords.y = checkCoords.y + 1;
@@ -487,7 +487,7 @@ public class DominoGame : MonoBehaviour {
             newCoords.x = checkCoords.x + 2;
             newCoords.y = checkCoords.y;
             if (dominoes.ContainsKey(newCoords)) {
-                correct = correct && GetNumberAt(newCoords) == majorAxis; ;
+                correct = correct && GetNumberAt(newCoords) == majorAxis;
             }
             newCoords.x = checkCoords.x + 1;
             newCoords.y = checkCoords.y - 1;

@@ -54,10 +54,9 @@ public class WordgroupLoader : MonoBehaviour
         // The new button copies the first button's sibling index and position, so it joins the
         // stack in its rolled-in place.
         W.transform.SetSiblingIndex(menu.menuButtons[0].GetSiblingIndex());
-        Vector3 pos = (Vector3)menu.menuButtons[0].anchoredPosition;
 
         RectTransform trans = W.transform as RectTransform;
-        trans.anchoredPosition = new Vector3(pos.x, pos.y, pos.z);
+        trans.anchoredPosition = menu.menuButtons[0].anchoredPosition;
         menu.menuButtons.Insert(0, trans);
     }
 
