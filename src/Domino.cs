@@ -128,10 +128,10 @@ public class Domino : MonoBehaviour {
     }
 
     private void Update() {
-        UpdateApperance();
+        UpdateAppearance();
     }
 
-    private void UpdateApperance() {
+    private void UpdateAppearance() {
         // Private references are not serialized and can be null in edit mode, so Init is re-run
         // then.
         if (game == null) {
@@ -320,12 +320,12 @@ public class Domino : MonoBehaviour {
             }).StartTween();
     }
 
-    public void SetRenderOrder(int o) {
-        renderer.sortingOrder = o;
+    public void SetRenderOrder(int order) {
+        renderer.sortingOrder = order;
         // The halves and their text draw one order above the tile body.
-        topRenderer.sortingOrder = o + 1;
-        bottomRenderer.sortingOrder = o + 1;
-        topText.GetComponent<Renderer>().sortingOrder = o + 1;
-        bottomText.GetComponent<Renderer>().sortingOrder = o + 1;
+        topRenderer.sortingOrder = order + 1;
+        bottomRenderer.sortingOrder = order + 1;
+        topText.GetComponent<Renderer>().sortingOrder = order + 1;
+        bottomText.GetComponent<Renderer>().sortingOrder = order + 1;
     }
 }

@@ -527,44 +527,44 @@ public class DominoGame : MonoBehaviour {
         }
         float distance = Mathf.Infinity;
         KeyValuePair<Coords, Domino> closest = new KeyValuePair<Coords, Domino>();
-        foreach (var deck in dominoes) {
-            float newDist = Vector2.Distance(d.pos, deck.Value.pos);
+        foreach (var placed in dominoes) {
+            float newDist = Vector2.Distance(d.pos, placed.Value.pos);
             if (newDist < distance) {
                 distance = newDist;
-                closest = deck;
+                closest = placed;
             }
         }
         Domino closestDomino = closest.Value;
 
         // Stepping back a quarter height from the centre lands in the lower or left half, the cell
         // a domino's key refers to.
-        Vector2 majorAxis;
+        Vector2 keyCellPoint;
         if (d.isUpright) {
-            majorAxis = d.pos + new Vector2(0, -0.25f * d.height);
+            keyCellPoint = d.pos + new Vector2(0, -0.25f * d.height);
         }
         else {
-            majorAxis = d.pos + new Vector2(-0.25f * d.height, 0);
+            keyCellPoint = d.pos + new Vector2(-0.25f * d.height, 0);
         }
         if (closestDomino.isUpright) {
             // An upright neighbour spans one cell across and two cells up, hence dividing by full
             // width and half height. FloorToInt rounds negatives down: with rect.x 0 and width 1,
             // x = -0.2 gives -1.
-            int a1 = Mathf.FloorToInt((majorAxis.x - closestDomino.rect.x) / closestDomino.rect.width);
-            int a2 = Mathf.FloorToInt((majorAxis.y - closestDomino.rect.y) / (0.5f * closestDomino.rect.height));
+            int dx = Mathf.FloorToInt((keyCellPoint.x - closestDomino.rect.x) / closestDomino.rect.width);
+            int dy = Mathf.FloorToInt((keyCellPoint.y - closestDomino.rect.y) / (0.5f * closestDomino.rect.height));
 
             Coords final = closest.Key;
-            final.x += a1;
-            final.y += a2;
+            final.x += dx;
+            final.y += dy;
 
             return final;
         }
         else {
-            int a1 = Mathf.FloorToInt((majorAxis.x - closestDomino.rect.x) / (0.5f * closestDomino.rect.width));
-            int a2 = Mathf.FloorToInt((majorAxis.y - closestDomino.rect.y) / closestDomino.rect.height);
+            int dx = Mathf.FloorToInt((keyCellPoint.x - closestDomino.rect.x) / (0.5f * closestDomino.rect.width));
+            int dy = Mathf.FloorToInt((keyCellPoint.y - closestDomino.rect.y) / closestDomino.rect.height);
 
             Coords final = closest.Key;
-            final.x += a1;
-            final.y += a2;
+            final.x += dx;
+            final.y += dy;
 
             return final;
         }

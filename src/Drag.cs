@@ -57,29 +57,29 @@ public class Drag : MonoBehaviour, IPointerDownHandler {
         }
 
         if (dragging) {
-            Vector2 m;
+            Vector2 pointer;
             if (Application.platform == RuntimePlatform.Android ||
                 Application.platform == RuntimePlatform.IPhonePlayer) {
-                m = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+                pointer = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
             } else {
-                m = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                pointer = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             }
             // rel is the grab offset, so the tile keeps its place under the pointer instead of
             // centring on it. Zero time moves it at once.
-            domino.Move(new Vector2(m.x - rel.x, m.y - rel.y), 0f);
+            domino.Move(new Vector2(pointer.x - rel.x, pointer.y - rel.y), 0f);
 
             if (Input.touchCount > 1) {
                 Touch touchZero = Input.touches[0];
                 Touch touchOne = Input.touches[1];
 
                 Vector2 touchZeroPrevPos = touchZero.position - touchZero.deltaPosition;
-                // This is the previous finger-to-finger vector. The angle from it to the current
-                // one is this frame's twist.
-                Vector2 touchOnePrevPos = touchOne.position - touchOne.deltaPosition - touchZeroPrevPos;
+                // The angle from the previous finger-to-finger vector to the current one is this
+                // frame's twist.
+                Vector2 prevVector = touchOne.position - touchOne.deltaPosition - touchZeroPrevPos;
 
-                Vector2 lastVector = (touchOne.position - touchZero.position);
+                Vector2 currentVector = touchOne.position - touchZero.position;
 
-                float angle = Vector2.SignedAngle(touchOnePrevPos, lastVector);
+                float angle = Vector2.SignedAngle(prevVector, currentVector);
 
                 // This turns the transform freely, and pointingDir rounds it to the nearest
                 // quarter turn.

@@ -41,11 +41,11 @@ public class HandScroll : MonoBehaviour {
         Domino lastDomino = Hand.handDominoes[Hand.handSize - 1];
 
         // Half the view width in world units.
-        float width = Camera.main.orthographicSize * Camera.main.aspect;
+        float halfWidth = Camera.main.orthographicSize * Camera.main.aspect;
 
         // When the hand fits inside the view less its end tiles, it eases back to centre. Any
         // offset below 0.01, negative included, snaps straight to 0.
-        if (Hand.handWidth < 2 * width - firstDomino.width - lastDomino.width) {
+        if (Hand.handWidth < 2 * halfWidth - firstDomino.width - lastDomino.width) {
             if (transform.localPosition.x < 0.01f) {
                 transform.localPosition = new Vector3(0, transform.localPosition.y, transform.localPosition.z);
             } else {
@@ -60,9 +60,9 @@ public class HandScroll : MonoBehaviour {
         if (draggedDomino == null) {
             if (speed != 0) {
                 // The offset is clamped so the end tiles cannot pass the view edges. For example,
-                // handWidth 10, width 3 and end tiles 1 wide give a range of -3 to 3.
-                transform.localPosition = new Vector3(Mathf.Max(-0.5f * Hand.handWidth + width - firstDomino.width, 
-                                                      Mathf.Min( 0.5f * Hand.handWidth - width + lastDomino.width, 
+                // handWidth 10, halfWidth 3 and end tiles 1 wide give a range of -3 to 3.
+                transform.localPosition = new Vector3(Mathf.Max(-0.5f * Hand.handWidth + halfWidth - firstDomino.width, 
+                                                      Mathf.Min( 0.5f * Hand.handWidth - halfWidth + lastDomino.width, 
                                                                 transform.localPosition.x + speed * Time.deltaTime)),
                                                       transform.localPosition.y,
                                                       transform.localPosition.z);
@@ -70,8 +70,8 @@ public class HandScroll : MonoBehaviour {
                 // With no speed, the target is the clamped current offset, so an out-of-range
                 // offset eases back inside.
                 transform.localPosition = new Vector3(Mathf.Lerp(transform.localPosition.x,
-                                                                 Mathf.Max(-0.5f * Hand.handWidth + width - firstDomino.width,
-                                                                        Mathf.Min(0.5f * Hand.handWidth - width + lastDomino.width,
+                                                                 Mathf.Max(-0.5f * Hand.handWidth + halfWidth - firstDomino.width,
+                                                                        Mathf.Min(0.5f * Hand.handWidth - halfWidth + lastDomino.width,
                                                                                 transform.localPosition.x + speed * Time.deltaTime)),
                                                                  10 * Time.deltaTime),
                                                       transform.localPosition.y,
@@ -83,11 +83,11 @@ public class HandScroll : MonoBehaviour {
             speed = Mathf.Sign(speed) * Mathf.Max(0, Mathf.Abs(speed) - speedDecay * Time.deltaTime);
 
             // Coasting stops once the next step would come within 0.01 of either bound.
-            if (transform.localPosition.x + speed*Time.deltaTime < -0.5f * Hand.handWidth + width - firstDomino.width + 0.01f) {
+            if (transform.localPosition.x + speed*Time.deltaTime < -0.5f * Hand.handWidth + halfWidth - firstDomino.width + 0.01f) {
                 speed = 0;
             }
 
-            if (transform.localPosition.x + speed*Time.deltaTime > 0.5f * Hand.handWidth - width + lastDomino.width - 0.01f) {
+            if (transform.localPosition.x + speed*Time.deltaTime > 0.5f * Hand.handWidth - halfWidth + lastDomino.width - 0.01f) {
                 speed = 0;
             }
         } else {
@@ -95,8 +95,8 @@ public class HandScroll : MonoBehaviour {
             // coasting.
             speed = (transform.localPosition.x - lastPos) / Time.deltaTime;
             lastPos = transform.localPosition.x;
-            transform.localPosition = new Vector3(Mathf.Max( -0.5f * Hand.handWidth + width - firstDomino.width,
-                                                   Mathf.Min( 0.5f * Hand.handWidth - width + lastDomino.width,
+            transform.localPosition = new Vector3(Mathf.Max( -0.5f * Hand.handWidth + halfWidth - firstDomino.width,
+                                                   Mathf.Min( 0.5f * Hand.handWidth - halfWidth + lastDomino.width,
                                                             draggedDomino.transform.localPosition.x - startPos)),
                                                   transform.localPosition.y,
                                                   transform.localPosition.z);
