@@ -30,13 +30,13 @@ public class BuyBox : MonoBehaviour
     {
         Box = gameObject;
         closeButton = transform.Find("Close Button").GetComponent<Button>();
-        closeButton.onClick.AddListener(ExitDialogue);
+        closeButton.onClick.AddListener(Exit);
         // Starts hidden. Awake only runs on an active object, so the box must be active when the
         // scene loads.
         gameObject.SetActive(false);
     }
 
-    static void ExitDialogue()
+    static void Exit()
     {
         // Resets the button straight to Normal so it does not look pressed when the box opens
         // again.

@@ -30,10 +30,10 @@ public class HelpBox : MonoBehaviour
     {
         Box = gameObject;
         closeButton = transform.Find("Close Button").GetComponent<Button>();
-        closeButton.onClick.AddListener(ExitDialogue);
+        closeButton.onClick.AddListener(Exit);
     }
 
-    static void ExitDialogue()
+    static void Exit()
     {
         // Resets the button to Normal so it does not look pressed on the next open.
         closeButton.animator.CrossFade("Normal", 0);

@@ -47,15 +47,15 @@ public class WordgroupLoader : MonoBehaviour
 
     void AddWordgroupButton(Wordgroup wg)
     {
-        WordgroupButton W = Instantiate(WordgroupButton, ParentCanvas.transform).GetComponent<WordgroupButton>();
-        W.DialoguePromptText = W.DialoguePromptText.Replace(Globals.PLACEHOLDER, wg.name);
-        W.Wordgroup = wg;
-        W.GetComponentInChildren<Text>().text = wg.name;
+        WordgroupButton button = Instantiate(WordgroupButton, ParentCanvas.transform).GetComponent<WordgroupButton>();
+        button.DialoguePromptText = button.DialoguePromptText.Replace(Globals.PLACEHOLDER, wg.name);
+        button.Wordgroup = wg;
+        button.GetComponentInChildren<Text>().text = wg.name;
         // The new button copies the first button's sibling index and position, so it joins the
         // stack in its rolled-in place.
-        W.transform.SetSiblingIndex(menu.menuButtons[0].GetSiblingIndex());
+        button.transform.SetSiblingIndex(menu.menuButtons[0].GetSiblingIndex());
 
-        RectTransform trans = W.transform as RectTransform;
+        RectTransform trans = button.transform as RectTransform;
         trans.anchoredPosition = menu.menuButtons[0].anchoredPosition;
         menu.menuButtons.Insert(0, trans);
     }
