@@ -198,7 +198,7 @@ public static class Scenes {
     }
 
     private static Sprite Blank(string name, int width, int height) {
-        Sprite sprite = Sprite.Create(new Texture2D(width, height), new Rect(0, 0, width, height), new Vector2(0.5f, 0.5f), 1);
+        Sprite sprite = Sprite.Create(new Texture2D(width, height), new Rect(0, 0, width, height), Center, 1);
         sprite.name = name;
         return sprite;
     }

@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>One short test a job, played through the real scenes.</summary>
-public class JobTests {
+/// <summary>What the game does, each played through the real scenes.</summary>
+public class GameTests {
     [Fact]
     public void StartButtonOpensTheGame() {
         Play.Boot();
